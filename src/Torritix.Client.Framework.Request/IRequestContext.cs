@@ -1,0 +1,6 @@
+namespace Torritix.Enterprise.Client.Framework.Request
+{
+    public interface IRequestContext
+    {
+    }
+}
