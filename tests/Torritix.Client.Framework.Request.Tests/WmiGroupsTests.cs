@@ -3,6 +3,7 @@ using System.IO;
 using System.Management;
 using System.Security.Principal;
 using Torritix.Asimov.FrameworkCore.ObjectExtension;
+using Torritix.Enterprise.Client.Framework.Request.Example;
 using Xunit;
 
 namespace Torritix.Enterprise.Client.Framework.Request.Tests
@@ -33,6 +34,15 @@ namespace Torritix.Enterprise.Client.Framework.Request.Tests
             SecurityIdentifier sid = new SecurityIdentifier( SID );
             Assert.Empty( sid.WmiGetBuiltInRoles( false ) );
             Assert.Throws<ManagementException>( () => sid.WmiGetBuiltInRoles( true ) );
+        }
+
+        [Fact]
+        public void ExampleServiceGrantsTheCallersGroupLevel()
+        {
+            WriteGroups( "S-1-5-32-544 " + SID, "S-1-5-32-545 " + OTHER_SID );
+            Assert.Equal( "Granted Administrator: the caller's level is Administrator", Program.Call( SID, ClientPermissionLevel.Administrator ) );
+            Assert.Equal( "Client permission level is lower than the demanded level for the requested operation", Program.Call( OTHER_SID, ClientPermissionLevel.Administrator ) );
+            Assert.Equal( "Granted User: the caller's level is User", Program.Call( OTHER_SID, ClientPermissionLevel.User ) );
         }
     }
 }
