@@ -36,14 +36,14 @@ namespace System.Management
             _MemberSids = memberSids;
         }
 
-        public ManagementObjectCollection GetRelated( string relatedClass ) => new ManagementObjectCollection( _MemberSids.Select( sid => new ManagementObject( sid, Enumerable.Empty<string>() ) ) );
+        public ManagementObjectCollection GetRelated( string relatedClass ) => new ManagementObjectCollection( _MemberSids.Select( sid => new ManagementBaseObject( sid ) ) );
     }
 
     public class ManagementObjectCollection : IEnumerable
     {
-        private readonly IEnumerable<ManagementObject> _Objects;
+        private readonly IEnumerable<ManagementBaseObject> _Objects;
 
-        internal ManagementObjectCollection( IEnumerable<ManagementObject> objects )
+        internal ManagementObjectCollection( IEnumerable<ManagementBaseObject> objects )
         {
             _Objects = objects;
         }
