@@ -3,7 +3,6 @@ using System.Linq;
 using System.Security.Principal;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Torritix.Asimov.FrameworkCore;
 using Torritix.Asimov.FrameworkCore.ObjectExtension;
 using Torritix.Enterprise.Client.Framework.Contract;
 

@@ -1,6 +1,4 @@
 using System;
-using System.Security.Principal;
-using System.ServiceModel;
 using Torritix.Asimov.FrameworkCore;
 using Torritix.Enterprise.Client.Framework.Contract;
 
